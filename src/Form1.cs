@@ -1854,7 +1854,7 @@ namespace JapSWord
 			if (dlgOpenAPD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
 				string filespec = dlgOpenAPD.FileName;
-				j = Strings.InStrRev(filespec, "\\", -1, CompareMethod.Binary);
+				j = Strings.InStrRev(filespec, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
 				tboxName.Text = Strings.Mid(filespec, j + 1);
 				this.Text = "Японский сканворд - " + tboxName.Text;
 				j = Strings.InStrRev(tboxName.Text, ".", -1, CompareMethod.Binary);
@@ -1914,7 +1914,7 @@ namespace JapSWord
 			if (dlgOpenAPD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
 				string filespec = dlgOpenAPD.FileName;
-				j = Strings.InStrRev(filespec, "\\", -1, CompareMethod.Binary);
+				j = Strings.InStrRev(filespec, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
 				tboxName.Text = Strings.Mid(filespec, j + 1);
 				this.Text = "Японский сканворд - " + tboxName.Text;
 				j = Strings.InStrRev(tboxName.Text, ".", -1, CompareMethod.Binary);
@@ -1978,8 +1978,8 @@ namespace JapSWord
 			FileStream m_Stream;
 			int j, k;
 
-			j = Strings.InStrRev(strWorkingPath, "\\", -1, CompareMethod.Binary);
-			m_Stream = new FileStream(Strings.Mid(strWorkingPath, 1, j) + "tasks\\" + tboxName.Text + ".jso", FileMode.Create, FileAccess.ReadWrite);
+			j = Strings.InStrRev(strWorkingPath, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
+			m_Stream = new FileStream(Strings.Mid(strWorkingPath, 1, j) + "tasks" + Path.DirectorySeparatorChar + tboxName.Text + ".jso", FileMode.Create, FileAccess.ReadWrite);
 			if (m_Stream != null)
 			{
 				BinaryWriter m_Writer = new BinaryWriter(m_Stream);
