@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -32,6 +33,24 @@ namespace JapSWord.Tests
 				Assert.Equal(2, game.Field[3, 2]);
 				game.Click(3, 2);
 				Assert.Equal(0, game.Field[3, 2]);
+			}
+		}
+
+		[Fact]
+		public void Paint_DrawsCellsByStateAndCrossedClues()
+		{
+			using (Game game = new Game())
+			using (Bitmap bitmap = new Bitmap(400, 300))
+			{
+				game.Field[0, 0] = 1;
+				game.Field[1, 0] = 2;
+				game.Click(-1, 0);
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+					Game.Raise(game.Get<PictureBox>("pboxGameField"), "OnPaint", new PaintEventArgs(graphics, new Rectangle(0, 0, 400, 300)));
+				Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(13 * 4 + 6, 13 * 3 + 6).ToArgb());
+				Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(13 * 5 + 6, 13 * 3 + 6).ToArgb());
+				Assert.Equal(Color.DarkGray.ToArgb(), bitmap.GetPixel(13 * 6 + 6, 13 * 3 + 6).ToArgb());
+				Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(13 * 3 + 6, 13 * 3 + 6).ToArgb());
 			}
 		}
 
