@@ -37,7 +37,7 @@ namespace JapSWord.Tests
 		public string Status { get { return Get<StatusBarPanel>("sbpChanges").Text; } }
 
 		//Пазл 5x5 (HFigs = VFigs = 2) с известным решением:
-		//BBB.. / ....B / BB.BB / .B... / .BBBB
+		//BBB.. / ....B / BB.BB / .B... / .BBBB (Solution - как intGameField[x, y])
 		public static readonly int[,] HorClues = { { 3, 1, 2, 1, 4 }, { 0, 0, 2, 0, 0 } };
 		public static readonly int[,] VerClues = { { 1, 1 }, { 1, 3 }, { 1, 1 }, { 1, 1 }, { 2, 1 } };
 		public static readonly int[,] Solution = { { 2, 1, 2, 1, 1 }, { 2, 1, 2, 2, 2 }, { 2, 1, 1, 1, 2 }, { 1, 1, 2, 1, 2 }, { 1, 2, 2, 1, 2 } };
