@@ -6,8 +6,7 @@ namespace Microsoft.VisualBasic
 {
 	public enum CompareMethod
 	{
-		Binary = 0,
-		Text = 1
+		Binary = 0
 	}
 
 	public static class Strings
@@ -15,20 +14,11 @@ namespace Microsoft.VisualBasic
 		//Позиция (с 1) последнего вхождения StringMatch, начиная с Start (-1 - с конца), 0 - если нет
 		public static int InStrRev(string StringCheck, string StringMatch, int Start, CompareMethod Compare)
 		{
-			if (Start == 0 || Start < -1)
-				throw new ArgumentException("Start");
-			if (StringCheck == null)
-				StringCheck = "";
-			if (StringMatch == null)
-				StringMatch = "";
 			if (Start == -1 || Start > StringCheck.Length)
 				Start = StringCheck.Length;
-			if (StringMatch.Length == 0)
-				return Start;
-			if (StringCheck.Length == 0 || StringMatch.Length > Start)
+			if (StringMatch.Length > Start)
 				return 0;
-			StringComparison comparison = Compare == CompareMethod.Text ? StringComparison.CurrentCultureIgnoreCase : StringComparison.Ordinal;
-			return StringCheck.LastIndexOf(StringMatch, Start - 1, Start, comparison) + 1;
+			return StringCheck.LastIndexOf(StringMatch, Start - 1, Start, StringComparison.Ordinal) + 1;
 		}
 
 		public static string Mid(string str, int Start)
@@ -39,11 +29,9 @@ namespace Microsoft.VisualBasic
 		//Подстрока с позиции Start (с 1) длиной не более Length
 		public static string Mid(string str, int Start, int Length)
 		{
-			if (Start <= 0)
-				throw new ArgumentException("Start");
 			if (Length < 0)
 				throw new ArgumentException("Length");
-			if (str == null || Start > str.Length)
+			if (Start > str.Length)
 				return "";
 			return str.Substring(Start - 1, Math.Min(Length, str.Length - Start + 1));
 		}
