@@ -1276,7 +1276,10 @@ namespace JapSWord
 							if (m != intHorFigs[wcount, j])
 								intNumErrors++;
 						}
+						wcount++;
 					}
+					if (wcount < intHFigs && intHorFigs[wcount, j] != 0)
+						intNumErrors++; //Не все фигуры строки нарисованы
 				}
 				for (i = 0; i < intHSize; i++)
 				{
@@ -1319,7 +1322,10 @@ namespace JapSWord
 							if (m != intVerFigs[i, wcount])
 								intNumErrors++;
 						}
+						wcount++;
 					}
+					if (wcount < intVFigs && intVerFigs[i, wcount] != 0)
+						intNumErrors++; //Не все фигуры столбца нарисованы
 				}
 			}
 			else
@@ -1564,9 +1570,9 @@ namespace JapSWord
 			if (0 - intHFigs != intColEdit || 0 - intVFigs != intRowEdit)
 			{
 				if (intColEdit < 0)
-					intHorFigs[intHFigs + intColEdit, intRowEdit] = IntegerType.FromString(tboxEdit.Text);
+					int.TryParse(tboxEdit.Text, out intHorFigs[intHFigs + intColEdit, intRowEdit]); //Пусто или не число - 0
 				if (intRowEdit < 0)
-					intVerFigs[intColEdit, intVFigs + intRowEdit] = IntegerType.FromString(tboxEdit.Text);
+					int.TryParse(tboxEdit.Text, out intVerFigs[intColEdit, intVFigs + intRowEdit]);
 			}
 
 			if ((int) e.Button == (int) System.Windows.Forms.MouseButtons.Left)
@@ -1791,9 +1797,14 @@ namespace JapSWord
 		//Обработчик OK в диалоге создания нового сканворда
 		private void btnOK_Click(System.Object sender, System.EventArgs e)
 		{
+			int intSize;
+			if (!int.TryParse(tboxHorSize.Text, out intSize) || !int.TryParse(tboxVerSize.Text, out intSize) || !int.TryParse(tboxHFigs.Text, out intSize) || !int.TryParse(tboxVFigs.Text, out intSize))
+				return; //Размер не число - диалог остаётся открытым
 			tboxHorSize.Visible = false;
 			if (IntegerType.FromString(tboxVerSize.Text) > 45)
 				intCellSize = 11;
+			else
+				intCellSize = 13;
 			tboxVerSize.Visible = false;
 			tboxHFigs.Visible = false;
 			tboxVFigs.Visible = false;
@@ -1861,32 +1872,38 @@ namespace JapSWord
 				tboxName.Text = Strings.Mid(tboxName.Text, 1, j - 1);
 				m_Stream = new FileStream(filespec, FileMode.Open, FileAccess.Read);
 				m_Reader = new BinaryReader(m_Stream);
-				m_Stream.Seek(0, SeekOrigin.Begin);
-				intHSize = m_Reader.ReadInt32();
-				intVSize = m_Reader.ReadInt32();
-				if (intVSize > 45)
+				try
 				{
-					intCellSize = 11;
+					m_Stream.Seek(0, SeekOrigin.Begin);
+					intHSize = m_Reader.ReadInt32();
+					intVSize = m_Reader.ReadInt32();
+					if (intVSize > 45)
+					{
+						intCellSize = 11;
+					}
+					else
+					{
+						intCellSize = 13;
+					}
+					intHFigs = m_Reader.ReadInt32();
+					intVFigs = m_Reader.ReadInt32();
+					ResizeArrays();
+					for (i = 0; i <= intHFigs - 1; i++)
+					{
+						for (k = 0; k <= intVSize - 1; k++)
+							intHorFigs[i, k] = m_Reader.ReadInt32();
+					}
+					for (i = 0; i <= intHSize - 1; i++)
+					{
+						for (k = 0; k <= intVFigs - 1; k++)
+							intVerFigs[i, k] = m_Reader.ReadInt32();
+					}
 				}
-				else
+				finally
 				{
-					intCellSize = 13;
+					m_Reader.Close();
+					m_Stream.Close();
 				}
-				intHFigs = m_Reader.ReadInt32();
-				intVFigs = m_Reader.ReadInt32();
-				ResizeArrays();
-				for (i = 0; i <= intHFigs - 1; i++)
-				{
-					for (k = 0; k <= intVSize - 1; k++)
-						intHorFigs[i, k] = m_Reader.ReadInt32();
-				}
-				for (i = 0; i <= intHSize - 1; i++)
-				{
-					for (k = 0; k <= intVFigs - 1; k++)
-						intVerFigs[i, k] = m_Reader.ReadInt32();
-				}
-				m_Reader.Close();
-				m_Stream.Close();
 				Width = intCellSize * (intHFigs + intHSize) + 1 + 14; //Т.к. граница 2 пункса
 				Height = intCellSize * (intVFigs + intVSize) + 1 + 82; //Плюс обводка игрового поля
 				pboxGameField.Top = 4;
@@ -1921,43 +1938,49 @@ namespace JapSWord
 				tboxName.Text = Strings.Mid(tboxName.Text, 1, j - 1);
 				m_Stream = new FileStream(filespec, FileMode.Open, FileAccess.Read);
 				m_Reader = new BinaryReader(m_Stream);
-				m_Stream.Seek(0, SeekOrigin.Begin);
-				intHSize = m_Reader.ReadInt32();
-				intVSize = m_Reader.ReadInt32();
-				if (intVSize > 45)
+				try
 				{
-					intCellSize = 11;
-				}
-				else
-				{
-					intCellSize = 13;
-				}
-				intHFigs = m_Reader.ReadInt32();
-				intVFigs = m_Reader.ReadInt32();
-				ResizeArrays();
-				for (i = 0; i <= intHFigs - 1; i++)
-				{
-					for (k = 0; k <= intVSize - 1; k++)
+					m_Stream.Seek(0, SeekOrigin.Begin);
+					intHSize = m_Reader.ReadInt32();
+					intVSize = m_Reader.ReadInt32();
+					if (intVSize > 45)
 					{
-						intHorFigs[i, k] = m_Reader.ReadInt32();
-						bHFigsMarked[i, k] = m_Reader.ReadBoolean();
+						intCellSize = 11;
+					}
+					else
+					{
+						intCellSize = 13;
+					}
+					intHFigs = m_Reader.ReadInt32();
+					intVFigs = m_Reader.ReadInt32();
+					ResizeArrays();
+					for (i = 0; i <= intHFigs - 1; i++)
+					{
+						for (k = 0; k <= intVSize - 1; k++)
+						{
+							intHorFigs[i, k] = m_Reader.ReadInt32();
+							bHFigsMarked[i, k] = m_Reader.ReadBoolean();
+						}
+					}
+					for (i = 0; i <= intHSize - 1; i++)
+					{
+						for (k = 0; k <= intVFigs - 1; k++)
+						{
+							intVerFigs[i, k] = m_Reader.ReadInt32();
+							bVFigsMarked[i, k] = m_Reader.ReadBoolean();
+						}
+					}
+					for (i = 0; i <= intHSize - 1; i++)
+					{
+						for (k = 0; k <= intVSize - 1; k++)
+							intGameField[i, k] = m_Reader.ReadInt32();
 					}
 				}
-				for (i = 0; i <= intHSize - 1; i++)
+				finally
 				{
-					for (k = 0; k <= intVFigs - 1; k++)
-					{
-						intVerFigs[i, k] = m_Reader.ReadInt32();
-						bVFigsMarked[i, k] = m_Reader.ReadBoolean();
-					}
+					m_Reader.Close();
+					m_Stream.Close();
 				}
-				for (i = 0; i <= intHSize - 1; i++)
-				{
-					for (k = 0; k <= intVSize - 1; k++)
-						intGameField[i, k] = m_Reader.ReadInt32();
-				}
-				m_Reader.Close();
-				m_Stream.Close();
 				Width = intCellSize * (intHFigs + intHSize) + 1 + 14; //Т.к. граница 2 пункса
 				Height = intCellSize * (intVFigs + intVSize) + 1 + 82; //Плюс обводка игрового поля
 				pboxGameField.Top = 4;
@@ -2783,9 +2806,9 @@ namespace JapSWord
 					if (!(intColEdit == 0 - intHFigs & intRowEdit == 0 - intVFigs))
 					{
 						if (intColEdit < 0)
-							intHorFigs[intHFigs + intColEdit, intRowEdit] = IntegerType.FromString(tboxEdit.Text);
+							int.TryParse(tboxEdit.Text, out intHorFigs[intHFigs + intColEdit, intRowEdit]); //Пусто или не число - 0
 						if (intRowEdit < 0)
-							intVerFigs[intColEdit, intVFigs + intRowEdit] = IntegerType.FromString(tboxEdit.Text);
+							int.TryParse(tboxEdit.Text, out intVerFigs[intColEdit, intVFigs + intRowEdit]);
 					}
 					for (k = 0; k <= intVSize - 1; k++)
 					{

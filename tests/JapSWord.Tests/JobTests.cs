@@ -105,6 +105,12 @@ namespace JapSWord.Tests
 			using (Game game = new Game())
 			{
 				game.LoadPuzzle();
+				for (int i = 0; i < 5; i++)
+					for (int j = 0; j < 5; j++)
+						game.Field[i, j] = 1;
+				game.Field[1, 3] = 0;
+				game.Click(1, 3);
+				Assert.Empty(game.Messages); //Поле полно, но фигур нет
 				System.Array.Copy(Game.Solution, game.Field, Game.Solution.Length);
 				game.Field[1, 3] = 0;
 				game.Click(1, 3);
@@ -269,6 +275,11 @@ namespace JapSWord.Tests
 				Assert.Equal(11, game.Get<int>("intCellSize"));
 				Assert.True(game.Get<MenuItem>("mnuEditMode").Checked);
 				Assert.False(game.Get<TextBox>("tboxHorSize").Visible);
+				game.Menu("mnuNewSW");
+				game.Get<TextBox>("tboxHorSize").Text = "";
+				Game.Raise(game.Get<Button>("btnOK"), "OnClick", System.EventArgs.Empty);
+				Assert.True(game.Get<TextBox>("tboxHorSize").Visible);
+				Assert.Equal(6, game.Field.GetLength(0));
 			}
 		}
 
@@ -287,6 +298,10 @@ namespace JapSWord.Tests
 				game.Click(0, 0);
 				Assert.Equal(7, game.Get<int[,]>("intHorFigs")[1, 4]);
 				Assert.Equal(12, game.Get<int[,]>("intVerFigs")[6, 2]);
+				game.Click(-3, 4);
+				edit.Text = "";
+				game.Click(0, 0);
+				Assert.Equal(0, game.Get<int[,]>("intHorFigs")[1, 4]);
 			}
 		}
 
@@ -300,12 +315,16 @@ namespace JapSWord.Tests
 				game.Get<int[,]>("intHorFigs")[0, 3] = 0;
 				game.Get<int[,]>("intHorFigs")[1, 3] = 5;
 				game.Get<int[,]>("intVerFigs")[2, 0] = 0;
+				game.Menu("mnuEditMode");
+				game.Click(-2, 0);
+				game.Get<TextBox>("tboxEdit").Text = "";
 				game.FileName = file;
 				game.Menu("mnuSaveNewSW");
 			}
 			int[,] hor = (int[,]) Game.HorClues.Clone();
 			int[,] ver = (int[,]) Game.VerClues.Clone();
 			hor[0, 3] = 5;
+			hor[0, 0] = 0;
 			ver[2, 0] = 1;
 			ver[2, 1] = 0;
 			Assert.Equal(Files.Jsw(hor, ver, 5, 5), File.ReadAllBytes(file));
