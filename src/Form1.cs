@@ -23,8 +23,8 @@ namespace JapSWord
 			intGameField = new int[2, 2];
 			bHFigsMarked = new bool[2, 2];
 			bVFigsMarked = new bool[2, 2];
-			JWFont = new System.Drawing.Font("Tahoma", Convert.ToSingle(8.0));
-			JWFont7 = new System.Drawing.Font("Tahoma", Convert.ToSingle(7.0));
+			JWFont = new System.Drawing.Font("Tahoma", 8.0F);
+			JWFont7 = new System.Drawing.Font("Tahoma", 7.0F);
 			SizeToolTip = new System.Windows.Forms.ToolTip();
 
 			// This call is required by the Windows Form Designer.
@@ -1209,11 +1209,11 @@ namespace JapSWord
 		//Изменение размерностей массивов
 		private void ResizeArrays()
 		{
-			intHorFigs = new int[System.Convert.ToInt32(intHFigs - 1) + 1, System.Convert.ToInt32(intVSize - 1) + 1]; //Фигуры по горизонтали
-			intVerFigs = new int[System.Convert.ToInt32(intHSize - 1) + 1, System.Convert.ToInt32(intVFigs - 1) + 1]; //Фигуры по вертикали
-			intGameField = new int[System.Convert.ToInt32(intHSize - 1) + 1, System.Convert.ToInt32(intVSize - 1) + 1]; //Игровое поле
-			bHFigsMarked = new bool[System.Convert.ToInt32(intHFigs - 1) + 1, System.Convert.ToInt32(intVSize - 1) + 1];
-			bVFigsMarked = new bool[System.Convert.ToInt32(intHSize - 1) + 1, System.Convert.ToInt32(intVFigs - 1) + 1];
+			intHorFigs = new int[intHFigs, intVSize]; //Фигуры по горизонтали
+			intVerFigs = new int[intHSize, intVFigs]; //Фигуры по вертикали
+			intGameField = new int[intHSize, intVSize]; //Игровое поле
+			bHFigsMarked = new bool[intHFigs, intVSize];
+			bVFigsMarked = new bool[intHSize, intVFigs];
 			intColEdit = 0 - intHFigs; //Столбец, в котором находится ячейка активного ввода фигур
 			intRowEdit = 0 - intVFigs; //Строка, в которой находится ячейка активного ввода фигур
 		}
@@ -1465,7 +1465,7 @@ namespace JapSWord
 					for (xx = 0; xx <= intVSize - 1; xx++)
 					{
 						x = intHFigs - 1;
-						for (i = intHFigs - 1; i >= 0; i += -1)
+						for (i = intHFigs - 1; i >= 0; i--)
 						{
 							if (intHorFigs[i, xx] > 0)
 							{
@@ -1485,7 +1485,7 @@ namespace JapSWord
 					for (i = 0; i <= intHSize - 1; i++)
 					{
 						y = intVFigs - 1;
-						for (yy = intVFigs - 1; yy >= 0; yy += -1)
+						for (yy = intVFigs - 1; yy >= 0; yy--)
 						{
 							if (intVerFigs[i, yy] > 0)
 							{
@@ -1507,7 +1507,7 @@ namespace JapSWord
 					for (xx = 0; xx <= intVSize - 1; xx++)
 					{
 						x = intHFigs - 1;
-						for (i = intHFigs - 1; i >= 0; i += -1)
+						for (i = intHFigs - 1; i >= 0; i--)
 						{
 							if (intHorFigs[i, xx] > 0)
 							{
@@ -1527,7 +1527,7 @@ namespace JapSWord
 					for (i = 0; i <= intHSize - 1; i++)
 					{
 						y = intVFigs - 1;
-						for (yy = intVFigs - 1; yy >= 0; yy += -1)
+						for (yy = intVFigs - 1; yy >= 0; yy--)
 						{
 							if (intVerFigs[i, yy] > 0)
 							{
@@ -1562,10 +1562,10 @@ namespace JapSWord
 
 		private void pboxGameField_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			int intCol = (int) Math.Round(Conversion.Int((double) e.X / (double) intCellSize) - intHFigs);
+			int intCol = (int) Math.Round(Conversion.Int((double) e.X / intCellSize) - intHFigs);
 			int i;
 			int j;
-			int intRow = (int) Math.Round(Conversion.Int((double) e.Y / (double) intCellSize) - intVFigs);
+			int intRow = (int) Math.Round(Conversion.Int((double) e.Y / intCellSize) - intVFigs);
 
 			if (0 - intHFigs != intColEdit || 0 - intVFigs != intRowEdit)
 			{
@@ -1575,7 +1575,7 @@ namespace JapSWord
 					int.TryParse(tboxEdit.Text, out intVerFigs[intColEdit, intVFigs + intRowEdit]);
 			}
 
-			if ((int) e.Button == (int) System.Windows.Forms.MouseButtons.Left)
+			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
 				if (intCol >= 0 && intRow >= 0 && intCol < intHSize && intRow < intVSize)
 				{
@@ -1634,7 +1634,7 @@ namespace JapSWord
 					{
 						if (intCol < 0 && intRow < 0)
 						{
-							if (mnuEditMode.Checked == true)
+							if (mnuEditMode.Checked)
 							{
 								tboxEdit.Visible = false;
 								tboxEdit.Top = 4;
@@ -1647,7 +1647,7 @@ namespace JapSWord
 						{
 							if (intCol < 0)
 							{
-								if (mnuEditMode.Checked == true)
+								if (mnuEditMode.Checked)
 								{
 									tboxEdit.Visible = true;
 									tboxEdit.Top = intCellSize * (intRow + intVFigs) + 1;
@@ -1665,7 +1665,7 @@ namespace JapSWord
 							}
 							if (intRow < 0)
 							{
-								if (mnuEditMode.Checked == true)
+								if (mnuEditMode.Checked)
 								{
 									tboxEdit.Visible = true;
 									tboxEdit.Top = intCellSize * (intRow + intVFigs) + 1;
@@ -1691,15 +1691,15 @@ namespace JapSWord
 				if (intNumErrors == 0 && intCol >= 0 && intRow >= 0)
 					MessageBox.Show("Решено! Поздравляю!", "Ура!!!", MessageBoxButtons.OK, MessageBoxIcon.None);
 			}
-			if ((int) e.Button == (int) System.Windows.Forms.MouseButtons.Right)
+			if (e.Button == System.Windows.Forms.MouseButtons.Right)
 			{
 				if (intCol >= 0 && intRow >= 0 && intCol < intHSize && intRow < intVSize)
 				{
 					int wLength;
 					int hLength;
 					
-					int i_mod = (int) (e.X - intHFigs * intCellSize - 0);
-					int j_mod = (int) (e.Y - intVFigs * intCellSize - 0);
+					int i_mod = e.X - intHFigs * intCellSize;
+					int j_mod = e.Y - intVFigs * intCellSize;
 					i = i_mod / intCellSize;
 					j = j_mod / intCellSize;
 					int targetColor = intGameField[i, j];
@@ -1722,7 +1722,7 @@ namespace JapSWord
 							break;
 						}
 					}
-					i_mod = (int) (e.X - intHFigs * intCellSize - 0);
+					i_mod = e.X - intHFigs * intCellSize;
 					for (
 						i = i_mod / intCellSize;
 						i > -1;
@@ -1745,8 +1745,8 @@ namespace JapSWord
 						wLength = 0;
 					}
 
-					i_mod = (int) (e.X - intHFigs * intCellSize - 0);
-					j_mod = (int) (e.Y - intVFigs * intCellSize - 0);
+					i_mod = e.X - intHFigs * intCellSize;
+					j_mod = e.Y - intVFigs * intCellSize;
 					i = i_mod / intCellSize;
 					j = j_mod / intCellSize;
 					for (
@@ -1764,7 +1764,7 @@ namespace JapSWord
 							break;
 						}
 					}
-					j_mod = (int) (e.Y - intVFigs * intCellSize - 0);
+					j_mod = e.Y - intVFigs * intCellSize;
 					for (
 						j = j_mod / intCellSize;
 						j > -1;
@@ -2097,8 +2097,8 @@ namespace JapSWord
 			bool breaked;
 			int x;
 			int y;
-			int[] x1 = new int[] {};
-			int[] x2 = new int[] {};
+			int[] x1;
+			int[] x2;
 			int numNotEmptySquares;
 			int lastFreeSquare;
 			int i;
@@ -2107,8 +2107,8 @@ namespace JapSWord
 			int intWhite;
 			breaked = false;
 			intWhite = 0;
-			x1 = new int[System.Convert.ToInt32(intHFigs - 1) + 1];
-			x2 = new int[System.Convert.ToInt32(intHFigs - 1) + 1];
+			x1 = new int[intHFigs];
+			x2 = new int[intHFigs];
 			for (y = 0; y <= intVSize - 1; y++)
 			{
 				sum = 0;
@@ -2142,7 +2142,7 @@ namespace JapSWord
 					for (i = 1; i <= sum - 1; i++)
 						x2[i] = x2[i - 1] + 1 + intHorFigs[i, y];
 					lastFreeSquare = intHSize - 1;
-					for (x = intHSize - 1; x >= 0; x += -1)
+					for (x = intHSize - 1; x >= 0; x--)
 					{
 						if (intGameField[x, y] == 1)
 							lastFreeSquare--;
@@ -2152,7 +2152,7 @@ namespace JapSWord
 						}
 					}
 					x1[sum - 1] = lastFreeSquare + 1 - intHorFigs[sum - 1, y];
-					for (x = sum - 2; x >= 0; x += -1)
+					for (x = sum - 2; x >= 0; x--)
 						x1[x] = x1[x + 1] - 1 - intHorFigs[x, y];
 					for (i = 0; i <= sum - 1; i++)
 					{
@@ -2188,8 +2188,8 @@ namespace JapSWord
 				}
 			}
 			breaked = false;
-			x1 = new int[System.Convert.ToInt32(intVFigs - 1) + 1];
-			x2 = new int[System.Convert.ToInt32(intVFigs - 1) + 1];
+			x1 = new int[intVFigs];
+			x2 = new int[intVFigs];
 			for (x = 0; x <= intHSize - 1; x++)
 			{
 				sum = 0;
@@ -2223,7 +2223,7 @@ namespace JapSWord
 					for (i = 1; i <= sum - 1; i++)
 						x2[i] = x2[i - 1] + 1 + intVerFigs[x, i];
 					lastFreeSquare = intVSize - 1;
-					for (y = intVSize - 1; y >= 0; y += -1)
+					for (y = intVSize - 1; y >= 0; y--)
 					{
 						if (intGameField[x, y] == 1)
 							lastFreeSquare--;
@@ -2233,7 +2233,7 @@ namespace JapSWord
 						}
 					}
 					x1[sum - 1] = lastFreeSquare + 1 - intVerFigs[x, sum - 1];
-					for (y = sum - 2; y >= 0; y += -1)
+					for (y = sum - 2; y >= 0; y--)
 						x1[y] = x1[y + 1] - 1 - intVerFigs[x, y];
 					for (i = 0; i <= sum - 1; i++)
 					{
@@ -2324,7 +2324,7 @@ namespace JapSWord
 
 
 					intLengthFilled = 0;
-					for (int i = intHSize - 1; i >= 0; i += -1)
+					for (int i = intHSize - 1; i >= 0; i--)
 					{
 						if (intGameField[i, intRow] == 1)
 							intLengthFilled++;
@@ -2405,7 +2405,7 @@ namespace JapSWord
 
 
 					intNumNotEmptySquares = 0;
-					for (int i = intVSize - 1; i >= 0; i += -1)
+					for (int i = intVSize - 1; i >= 0; i--)
 					{
 						if (intGameField[intCol, i] == 1)
 							intNumNotEmptySquares++;
@@ -2453,11 +2453,11 @@ namespace JapSWord
 			int a;
 			int intRunLength;
 			int intResult;
-			int[] intStart = new int[2];
+			int[] intStart;
 			int[] intEnd;
 
-			intStart = new int[System.Convert.ToInt32(intHFigs - 1) + 1];
-			intEnd = new int[System.Convert.ToInt32(intHFigs - 1) + 1];
+			intStart = new int[intHFigs];
+			intEnd = new int[intHFigs];
 			intResult = 0;
 			for (j = 0; j <= intVSize - 1; j++)
 			{
@@ -2487,7 +2487,7 @@ namespace JapSWord
 						l++;
 					}
 					l = intHSize - 1;
-					for (i = k - 1; i >= 0; i += -1)
+					for (i = k - 1; i >= 0; i--)
 					{
 						intRunLength = 0;
 						while (intRunLength < intHorFigs[i, j])
@@ -2511,8 +2511,7 @@ namespace JapSWord
 								intResult++;
 							intGameField[a, j] = 2;
 						}
-						int num = i;
-						if (num == 0)
+						if (i == 0)
 						{
 							for (a = 0; a <= intStart[i] - intHorFigs[i, j]; a++)
 							{
@@ -2523,7 +2522,7 @@ namespace JapSWord
 						}
 						else
 						{
-							if (num == k - 1)
+							if (i == k - 1)
 							{
 								for (a = intEnd[i] + intHorFigs[i, j]; a <= intHSize - 1; a++)
 								{
@@ -2566,8 +2565,8 @@ namespace JapSWord
 					}
 				}
 			}
-			intStart = new int[System.Convert.ToInt32(intVFigs - 1) + 1];
-			intEnd = new int[System.Convert.ToInt32(intVFigs - 1) + 1];
+			intStart = new int[intVFigs];
+			intEnd = new int[intVFigs];
 			for (i = 0; i <= intHSize - 1; i++)
 			{
 				k = 0;
@@ -2596,7 +2595,7 @@ namespace JapSWord
 						l++;
 					}
 					l = intVSize - 1;
-					for (j = k - 1; j >= 0; j += -1)
+					for (j = k - 1; j >= 0; j--)
 					{
 						intRunLength = 0;
 						while (intRunLength < intVerFigs[i, j])
@@ -2620,8 +2619,7 @@ namespace JapSWord
 								intResult++;
 							intGameField[i, a] = 2;
 						}
-						int num = j;
-						if (num == 0)
+						if (j == 0)
 						{
 							for (a = 0; a <= intStart[j] - intVerFigs[i, j]; a++)
 							{
@@ -2632,7 +2630,7 @@ namespace JapSWord
 						}
 						else
 						{
-							if (num == k - 1)
+							if (j == k - 1)
 							{
 								for (a = intEnd[j] + intVerFigs[i, j]; a <= intVSize - 1; a++)
 								{
@@ -2704,7 +2702,7 @@ namespace JapSWord
 						if (intGameField[ii, y] == 2)
 							i_first = ii;
 					}
-					for (i = intHSize - 1; i >= 0; i += -1)
+					for (i = intHSize - 1; i >= 0; i--)
 					{
 						if (intGameField[i, y] == 2)
 							j = i;
@@ -2741,7 +2739,7 @@ namespace JapSWord
 						if (intGameField[x, jj] == 2)
 							j_first = jj;
 					}
-					for (int jj = intVSize - 1; jj >= 0; jj += -1)
+					for (int jj = intVSize - 1; jj >= 0; jj--)
 					{
 						if (intGameField[x, jj] == 2)
 							j = jj;
