@@ -84,14 +84,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._MainMenu1 != null)
-				{
-				}
-				
 				_MainMenu1 = value;
-				if (this._MainMenu1 != null)
-				{
-				}
 			}
 		}
 
@@ -103,14 +96,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuFile != null)
-				{
-				}
-				
 				_mnuFile = value;
-				if (this._mnuFile != null)
-				{
-				}
 			}
 		}
 
@@ -122,14 +108,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuGame != null)
-				{
-				}
-				
 				_mnuGame = value;
-				if (this._mnuGame != null)
-				{
-				}
 			}
 		}
 
@@ -141,14 +120,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuTools != null)
-				{
-				}
-				
 				_mnuTools = value;
-				if (this._mnuTools != null)
-				{
-				}
 			}
 		}
 
@@ -160,14 +132,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuHelp != null)
-				{
-				}
-				
 				_mnuHelp = value;
-				if (this._mnuHelp != null)
-				{
-				}
 			}
 		}
 
@@ -213,14 +178,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._StatusBar1 != null)
-				{
-				}
-				
 				_StatusBar1 = value;
-				if (this._StatusBar1 != null)
-				{
-				}
 			}
 		}
 
@@ -300,14 +258,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxName != null)
-				{
-				}
-				
 				_tboxName = value;
-				if (this._tboxName != null)
-				{
-				}
 			}
 		}
 
@@ -336,14 +287,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._MenuFileSep1 != null)
-				{
-				}
-				
 				_MenuFileSep1 = value;
-				if (this._MenuFileSep1 != null)
-				{
-				}
 			}
 		}
 
@@ -406,14 +350,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._sbpChanges != null)
-				{
-				}
-				
 				_sbpChanges = value;
-				if (this._sbpChanges != null)
-				{
-				}
 			}
 		}
 
@@ -425,14 +362,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxEdit != null)
-				{
-				}
-				
 				_tboxEdit = value;
-				if (this._tboxEdit != null)
-				{
-				}
 			}
 		}
 
@@ -461,14 +391,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxHorSize != null)
-				{
-				}
-				
 				_tboxHorSize = value;
-				if (this._tboxHorSize != null)
-				{
-				}
 			}
 		}
 
@@ -480,14 +403,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxVerSize != null)
-				{
-				}
-				
 				_tboxVerSize = value;
-				if (this._tboxVerSize != null)
-				{
-				}
 			}
 		}
 
@@ -499,14 +415,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxHFigs != null)
-				{
-				}
-				
 				_tboxHFigs = value;
-				if (this._tboxHFigs != null)
-				{
-				}
 			}
 		}
 
@@ -518,14 +427,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._tboxVFigs != null)
-				{
-				}
-				
 				_tboxVFigs = value;
-				if (this._tboxVFigs != null)
-				{
-				}
 			}
 		}
 
@@ -537,14 +439,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._lblHorSize != null)
-				{
-				}
-				
 				_lblHorSize = value;
-				if (this._lblHorSize != null)
-				{
-				}
 			}
 		}
 
@@ -556,14 +451,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._lblVerSize != null)
-				{
-				}
-				
 				_lblVerSize = value;
-				if (this._lblVerSize != null)
-				{
-				}
 			}
 		}
 
@@ -575,14 +463,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._lblHFigs != null)
-				{
-				}
-				
 				_lblHFigs = value;
-				if (this._lblHFigs != null)
-				{
-				}
 			}
 		}
 
@@ -594,14 +475,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._lblVFigs != null)
-				{
-				}
-				
 				_lblVFigs = value;
-				if (this._lblVFigs != null)
-				{
-				}
 			}
 		}
 
@@ -613,14 +487,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._lblName != null)
-				{
-				}
-				
 				_lblName = value;
-				if (this._lblName != null)
-				{
-				}
 			}
 		}
 
@@ -683,14 +550,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuToolSep1 != null)
-				{
-				}
-				
 				_mnuToolSep1 = value;
-				if (this._mnuToolSep1 != null)
-				{
-				}
 			}
 		}
 
@@ -702,14 +562,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuToolsSep2 != null)
-				{
-				}
-				
 				_mnuToolsSep2 = value;
-				if (this._mnuToolsSep2 != null)
-				{
-				}
 			}
 		}
 
@@ -755,14 +608,7 @@ namespace JapSWord
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuHelpSep1 != null)
-				{
-				}
-				
 				_mnuHelpSep1 = value;
-				if (this._mnuHelpSep1 != null)
-				{
-				}
 			}
 		}
 
@@ -2859,10 +2705,7 @@ namespace JapSWord
 		private void mnuEditMode_Click(System.Object sender, System.EventArgs e)
 		{
 			mnuEditMode.Checked = !mnuEditMode.Checked;
-			if (mnuEditMode.Checked == true)
-			{
-			}
-			else
+			if (!mnuEditMode.Checked)
 			{
 				tboxEdit.Visible = false;
 				tboxEdit.Top = 4;
