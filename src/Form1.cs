@@ -566,20 +566,20 @@ namespace JapSWord
 			}
 		}
 
-		[System.Runtime.CompilerServices.AccessedThroughProperty("mnuTest")]
-		private System.Windows.Forms.MenuItem _mnuTest;
-		internal virtual System.Windows.Forms.MenuItem mnuTest
+		[System.Runtime.CompilerServices.AccessedThroughProperty("mnuFromBordersOnField")]
+		private System.Windows.Forms.MenuItem _mnuFromBordersOnField;
+		internal virtual System.Windows.Forms.MenuItem mnuFromBordersOnField
 		{
-			get { return _mnuTest; }
+			get { return _mnuFromBordersOnField; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			set
 			{
-				if (this._mnuTest != null)
-					this._mnuTest.Click -= this.mnuTest_Click;
+				if (this._mnuFromBordersOnField != null)
+					this._mnuFromBordersOnField.Click -= this.mnuFromBordersOnField_Click;
 				
-				_mnuTest = value;
-				if (this._mnuTest != null)
-					this._mnuTest.Click += this.mnuTest_Click;
+				_mnuFromBordersOnField = value;
+				if (this._mnuFromBordersOnField != null)
+					this._mnuFromBordersOnField.Click += this.mnuFromBordersOnField_Click;
 			}
 		}
 
@@ -631,7 +631,7 @@ namespace JapSWord
 			this.mnuGame = new System.Windows.Forms.MenuItem();
 			this.mnuFirstStep = new System.Windows.Forms.MenuItem();
 			this.mnuFromBorders = new System.Windows.Forms.MenuItem();
-			this.mnuTest = new System.Windows.Forms.MenuItem();
+			this.mnuFromBordersOnField = new System.Windows.Forms.MenuItem();
 			this.mnuPress = new System.Windows.Forms.MenuItem();
 			this.mnuTools = new System.Windows.Forms.MenuItem();
 			this.mnuNewSW = new System.Windows.Forms.MenuItem();
@@ -713,7 +713,7 @@ namespace JapSWord
 			//mnuGame
 			//
 			this.mnuGame.Index = 1;
-			this.mnuGame.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.mnuFirstStep, this.mnuFromBorders, this.mnuTest, this.mnuPress});
+			this.mnuGame.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {this.mnuFirstStep, this.mnuFromBorders, this.mnuFromBordersOnField, this.mnuPress});
 			this.mnuGame.Text = "Игра";
 			//
 			//mnuFirstStep
@@ -726,10 +726,10 @@ namespace JapSWord
 			this.mnuFromBorders.Index = 1;
 			this.mnuFromBorders.Text = "От краёв";
 			//
-			//mnuTest
+			//mnuFromBordersOnField
 			//
-			this.mnuTest.Index = 2;
-			this.mnuTest.Text = "От краёв по полю";
+			this.mnuFromBordersOnField.Index = 2;
+			this.mnuFromBordersOnField.Text = "От краёв по полю";
 			//
 			//mnuPress
 			//
@@ -1544,17 +1544,17 @@ namespace JapSWord
 					int wLength;
 					int hLength;
 					
-					int i_mod = e.X - intHFigs * intCellSize;
-					int j_mod = e.Y - intVFigs * intCellSize;
-					i = i_mod / intCellSize;
-					j = j_mod / intCellSize;
+					int intFieldX = e.X - intHFigs * intCellSize;
+					int intFieldY = e.Y - intVFigs * intCellSize;
+					i = intFieldX / intCellSize;
+					j = intFieldY / intCellSize;
 					int targetColor = intGameField[i, j];
 					
 					wLength = 0;
 					hLength = 0;
 					
 					for (
-						i = i_mod / intCellSize;
+						i = intFieldX / intCellSize;
 						i < intHSize;
 						i++
 					)
@@ -1568,9 +1568,9 @@ namespace JapSWord
 							break;
 						}
 					}
-					i_mod = e.X - intHFigs * intCellSize;
+					intFieldX = e.X - intHFigs * intCellSize;
 					for (
-						i = i_mod / intCellSize;
+						i = intFieldX / intCellSize;
 						i > -1;
 						i--
 					)
@@ -1591,12 +1591,12 @@ namespace JapSWord
 						wLength = 0;
 					}
 
-					i_mod = e.X - intHFigs * intCellSize;
-					j_mod = e.Y - intVFigs * intCellSize;
-					i = i_mod / intCellSize;
-					j = j_mod / intCellSize;
+					intFieldX = e.X - intHFigs * intCellSize;
+					intFieldY = e.Y - intVFigs * intCellSize;
+					i = intFieldX / intCellSize;
+					j = intFieldY / intCellSize;
 					for (
-						j = j_mod / intCellSize;
+						j = intFieldY / intCellSize;
 						j < intVSize;
 						j++
 					)
@@ -1610,9 +1610,9 @@ namespace JapSWord
 							break;
 						}
 					}
-					j_mod = e.Y - intVFigs * intCellSize;
+					intFieldY = e.Y - intVFigs * intCellSize;
 					for (
-						j = j_mod / intCellSize;
+						j = intFieldY / intCellSize;
 						j > -1;
 						j--
 					)
@@ -1706,11 +1706,11 @@ namespace JapSWord
 			BinaryReader m_Reader;
 			int k;
 
-			OpenFileDialog dlgOpenAPD = new OpenFileDialog();
-			dlgOpenAPD.Filter = "Japan scanword files (*.jsw)|*.jsw";
-			if (dlgOpenAPD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			OpenFileDialog dlgOpen = new OpenFileDialog();
+			dlgOpen.Filter = "Japan scanword files (*.jsw)|*.jsw";
+			if (dlgOpen.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				string filespec = dlgOpenAPD.FileName;
+				string filespec = dlgOpen.FileName;
 				j = Strings.InStrRev(filespec, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
 				tboxName.Text = Strings.Mid(filespec, j + 1);
 				this.Text = "Японский сканворд - " + tboxName.Text;
@@ -1772,11 +1772,11 @@ namespace JapSWord
 			BinaryReader m_Reader;
 			int k;
 
-			OpenFileDialog dlgOpenAPD = new OpenFileDialog();
-			dlgOpenAPD.Filter = "Japan scanword solution files|*.jso";
-			if (dlgOpenAPD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			OpenFileDialog dlgOpen = new OpenFileDialog();
+			dlgOpen.Filter = "Japan scanword solution files|*.jso";
+			if (dlgOpen.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				string filespec = dlgOpenAPD.FileName;
+				string filespec = dlgOpen.FileName;
 				j = Strings.InStrRev(filespec, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
 				tboxName.Text = Strings.Mid(filespec, j + 1);
 				this.Text = "Японский сканворд - " + tboxName.Text;
@@ -1950,9 +1950,9 @@ namespace JapSWord
 			int i;
 			int sum;
 
-			int intWhite;
+			int intResult;
 			breaked = false;
-			intWhite = 0;
+			intResult = 0;
 			x1 = new int[intHFigs];
 			x2 = new int[intHFigs];
 			for (y = 0; y <= intVSize - 1; y++)
@@ -1968,7 +1968,7 @@ namespace JapSWord
 					for (x = 0; x <= intHSize - 1; x++)
 					{
 						if (intGameField[x, y] != 1)
-							intWhite++;
+							intResult++;
 						intGameField[x, y] = 1;
 					}
 				}
@@ -2013,7 +2013,7 @@ namespace JapSWord
 									breaked = true;
 									return;
 								}
-								intWhite++;
+								intResult++;
 							}
 							intGameField[x, y] = 2;
 						}
@@ -2023,7 +2023,7 @@ namespace JapSWord
 						for (x = 0; x <= sum - 2; x++)
 						{
 							if (intGameField[x2[x] + 1, y] != 1)
-								intWhite++;
+								intResult++;
 							intGameField[x2[x] + 1, y] = 1;
 						}
 					}
@@ -2049,7 +2049,7 @@ namespace JapSWord
 					for (y = 0; y <= intVSize - 1; y++)
 					{
 						if (intGameField[x, y] != 1)
-							intWhite++;
+							intResult++;
 						intGameField[x, y] = 1;
 					}
 				}
@@ -2094,7 +2094,7 @@ namespace JapSWord
 									breaked = true;
 									return;
 								}
-								intWhite++;
+								intResult++;
 							}
 							intGameField[x, y] = 2;
 						}
@@ -2104,7 +2104,7 @@ namespace JapSWord
 						for (y = 0; y <= sum - 2; y++)
 						{
 							if (intGameField[x, x2[y] + 1] != 1)
-								intWhite++;
+								intResult++;
 							intGameField[x, x2[y] + 1] = 1;
 						}
 					}
@@ -2114,7 +2114,7 @@ namespace JapSWord
 					return;
 				}
 			}
-			sbpChanges.Text = "Изменений: " + StringType.FromInteger(intWhite);
+			sbpChanges.Text = "Изменений: " + StringType.FromInteger(intResult);
 			pboxGameField.Invalidate();
 		} //mnuFirstStep_Click()
 
@@ -2228,7 +2228,7 @@ namespace JapSWord
 					}
 
 					bool isFilled = false;
-					int numEmptyFilled = 0;
+					int intLengthFilled = 0;
 					for (int i = intNumNotEmptySquares; i <= intVerFigs[intCol, 0] - 1 + intNumNotEmptySquares; i++)
 					{
 						if (intGameField[intCol, i] == 2)
@@ -2238,11 +2238,11 @@ namespace JapSWord
 							if (intGameField[intCol, i] != 2)
 								intResult++;
 							intGameField[intCol, i] = 2;
-							numEmptyFilled++;
+							intLengthFilled++;
 						}
 					}
 
-					if (numEmptyFilled == intVerFigs[intCol, 0] && intVerFigs[intCol, 0] + intNumNotEmptySquares < intVSize) // && FIGURE LENGTH < FIELD WIDTH
+					if (intLengthFilled == intVerFigs[intCol, 0] && intVerFigs[intCol, 0] + intNumNotEmptySquares < intVSize) // && FIGURE LENGTH < FIELD WIDTH
 					{
 						if (intGameField[intCol, intVerFigs[intCol, 0] + intNumNotEmptySquares] != 1)
 							intResult++;
@@ -2262,7 +2262,7 @@ namespace JapSWord
 					}
 
 					isFilled = false;
-					numEmptyFilled = 0;
+					intLengthFilled = 0;
 
 					for (int i = intNumNotEmptySquares; i <= intVerFigs[intCol, intSumFigs - 1] - 1 + intNumNotEmptySquares; i++)
 					{
@@ -2273,11 +2273,11 @@ namespace JapSWord
 							if (intGameField[intCol, intVSize - 1 - i] != 2)
 								intResult++;
 							intGameField[intCol, intVSize - 1 - i] = 2;
-							numEmptyFilled++;
+							intLengthFilled++;
 						}
 					}
 
-					if (numEmptyFilled == intVerFigs[intCol, intSumFigs - 1] && intVSize - 1 - intVerFigs[intCol, intSumFigs - 1] - intNumNotEmptySquares >= 0) // && FIGURE LENGTH < FIELD WIDTH
+					if (intLengthFilled == intVerFigs[intCol, intSumFigs - 1] && intVSize - 1 - intVerFigs[intCol, intSumFigs - 1] - intNumNotEmptySquares >= 0) // && FIGURE LENGTH < FIELD WIDTH
 					{
 						if (intGameField[intCol, intVSize - 1 - intVerFigs[intCol, intSumFigs - 1] - intNumNotEmptySquares] != 1)
 							intResult++;
@@ -2290,7 +2290,7 @@ namespace JapSWord
 		}
 
 		//Сносим округлости
-		private void mnuTest_Click(System.Object sender, System.EventArgs e)
+		private void mnuFromBordersOnField_Click(System.Object sender, System.EventArgs e)
 		{
 			int i;
 			int j;
@@ -2541,19 +2541,19 @@ namespace JapSWord
 				
 				if (intSumFigs == 1)
 				{
-					int i_first = -1;
+					int intLastBlack = -1;
 					j = intHSize;
 					for (int ii = 0; ii <= intHSize - 1; ii++)
 					{
 						if (intGameField[ii, y] == 2)
-							i_first = ii;
+							intLastBlack = ii;
 					}
 					for (i = intHSize - 1; i >= 0; i--)
 					{
 						if (intGameField[i, y] == 2)
 							j = i;
 					}
-					for (int ii = 0; ii <= i_first - intHorFigs[0, y]; ii++)
+					for (int ii = 0; ii <= intLastBlack - intHorFigs[0, y]; ii++)
 					{
 						if (intGameField[ii, y] != 1)
 							intResult++;
@@ -2578,19 +2578,19 @@ namespace JapSWord
 				
 				if (intSumFigs == 1)
 				{
-					int j_first = -1;
+					int intLastBlack = -1;
 					j = intVSize;
 					for (int jj = 0; jj <= intVSize - 1; jj++)
 					{
 						if (intGameField[x, jj] == 2)
-							j_first = jj;
+							intLastBlack = jj;
 					}
 					for (int jj = intVSize - 1; jj >= 0; jj--)
 					{
 						if (intGameField[x, jj] == 2)
 							j = jj;
 					}
-					for (int jj = 0; jj <= j_first - intVerFigs[x, 0]; jj++)
+					for (int jj = 0; jj <= intLastBlack - intVerFigs[x, 0]; jj++)
 					{
 						if (intGameField[x, jj] != 1)
 							intResult++;

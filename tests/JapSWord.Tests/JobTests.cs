@@ -233,7 +233,7 @@ namespace JapSWord.Tests
 			{
 				game.LoadPuzzle();
 				game.Field[4, 0] = 1;
-				game.Menu("mnuTest");
+				game.Menu("mnuFromBordersOnField");
 				Assert.Equal("Изменений: 15", game.Status);
 				Assert.Equal(new[,] { { 0, 0, 2, 0, 0 }, { 2, 1, 2, 2, 2 }, { 2, 0, 1, 0, 2 }, { 0, 0, 2, 0, 2 }, { 1, 2, 2, 1, 2 } }, game.Field);
 			}
