@@ -1643,11 +1643,11 @@ namespace JapSWord
 		//Обработчик OK в диалоге создания нового сканворда
 		private void btnOK_Click(System.Object sender, System.EventArgs e)
 		{
-			int intSize;
-			if (!int.TryParse(tboxHorSize.Text, out intSize) || !int.TryParse(tboxVerSize.Text, out intSize) || !int.TryParse(tboxHFigs.Text, out intSize) || !int.TryParse(tboxVFigs.Text, out intSize))
+			int intNewHSize, intNewVSize, intNewHFigs, intNewVFigs;
+			if (!int.TryParse(tboxHorSize.Text, out intNewHSize) || !int.TryParse(tboxVerSize.Text, out intNewVSize) || !int.TryParse(tboxHFigs.Text, out intNewHFigs) || !int.TryParse(tboxVFigs.Text, out intNewVFigs))
 				return; //Размер не число - диалог остаётся открытым
 			tboxHorSize.Visible = false;
-			if (IntegerType.FromString(tboxVerSize.Text) > 45)
+			if (intNewVSize > 45)
 				intCellSize = 11;
 			else
 				intCellSize = 13;
@@ -1664,10 +1664,10 @@ namespace JapSWord
 			btnCancel.Visible = false;
 			pboxGameField.Visible = true;
 
-			intHSize = IntegerType.FromString(tboxHorSize.Text);
-			intVSize = IntegerType.FromString(tboxVerSize.Text);
-			intHFigs = IntegerType.FromString(tboxHFigs.Text);
-			intVFigs = IntegerType.FromString(tboxVFigs.Text);
+			intHSize = intNewHSize;
+			intVSize = intNewVSize;
+			intHFigs = intNewHFigs;
+			intVFigs = intNewVFigs;
 			Width = intCellSize * (intHFigs + intHSize) + 1 + 14;
 			Height = intCellSize * (intVFigs + intVSize) + 1 + 82;
 			ResizeArrays();

@@ -56,16 +56,4 @@ namespace Microsoft.VisualBasic.CompilerServices
 			return Value.ToString();
 		}
 	}
-
-	public static class IntegerType
-	{
-		//Текст в целое; не число - InvalidCastException
-		public static int FromString(string Value)
-		{
-			double dbl;
-			if (Value == null || !double.TryParse(Value.Trim(), out dbl))
-				throw new InvalidCastException("Conversion from string \"" + Value + "\" to type 'Integer' is not valid.");
-			return Convert.ToInt32(dbl);
-		}
-	}
 }
